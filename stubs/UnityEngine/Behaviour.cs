@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine: a component that can be switched off.
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		bool m_Enabled = true;
+
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set
+			{
+				m_Enabled = value;
+				if (!value)
+					OnDeactivate();
+				else if (gameObject.activeInHierarchy)
+					OnActivate();
+			}
+		}
+
+		public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
+	}
+}

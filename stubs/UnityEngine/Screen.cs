@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: the screen's size, plain state that the host or a test sets.
+namespace UnityEngine
+{
+	public static class Screen
+	{
+		public static int width { get; set; } = 1280;
+
+		public static int height { get; set; } = 720;
+	}
+}
