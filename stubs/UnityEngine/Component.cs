@@ -19,6 +19,8 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+
 		public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
 
 		public void BroadcastMessage(string methodName, object parameter = null) { m_GameObject.BroadcastMessage(methodName, parameter); }

@@ -169,6 +169,18 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		{
+			List<T> list = new List<T>();
+			if (includeInactive || activeInHierarchy)
+			{
+				list.AddRange(GetComponents<T>());
+				foreach (Transform child in transform.m_Children)
+					list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+			}
+			return list.ToArray();
+		}
+
 		public void SendMessage(string methodName, object value = null)
 		{
 			if (!Send(methodName, value))

@@ -9,6 +9,9 @@ namespace UnityEngine
 
 		public static DeviceType deviceType { get; set; } = DeviceType.Desktop;
 
+		/// <summary>In megabytes.</summary>
+		public static int systemMemorySize { get; set; } = (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20);
+
 		public static string deviceUniqueIdentifier { get; set; } = System.Environment.MachineName;
 	}
 }

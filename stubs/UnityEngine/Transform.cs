@@ -65,6 +65,12 @@ namespace UnityEngine
 			m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
 		}
 
+		/// <summary>Turns the forward toward the point, with up toward the world's up.</summary>
+		public void LookAt(Vector3 worldPosition)
+		{
+			rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
+		}
+
 		public Vector3 TransformPoint(Vector3 position)
 		{
 			Vector3 p = m_LocalRotation * Vector3.Scale(m_LocalScale, position) + m_LocalPosition;
