@@ -55,7 +55,7 @@ namespace UnityEngine
 					b.Call(message);
 		}
 
-		/// <summary>A clean engine: every object destroyed; coroutines, invokes, time, input and shader globals cleared.</summary>
+		/// <summary>A clean engine: every object destroyed; coroutines, invokes, time, input, screen and shader globals cleared.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in s_Objects.ToArray())
@@ -68,6 +68,7 @@ namespace UnityEngine
 			s_Destroyed.Clear();
 			Time.Reset();
 			Input.Reset();
+			Screen.Reset();
 			Shader.s_Globals.Clear();
 			if (Resetting != null)
 				Resetting();

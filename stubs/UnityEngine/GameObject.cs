@@ -38,8 +38,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				Transform p = m_Components.Count > 0 ? transform.m_Parent : null;
-				return m_Active && (p == null ? !m_IsAsset && !m_Destroyed : p.gameObject.activeInHierarchy);
+				Transform p = transform.m_Parent;
+				return m_Active && (p is null ? !m_IsAsset && !m_Destroyed : p.gameObject.activeInHierarchy);
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace UnityEngine
 			t.m_LocalRotation = old.m_LocalRotation;
 			t.m_LocalScale = old.m_LocalScale;
 			t.m_Parent = old.m_Parent;
-			if (t.m_Parent != null)
+			if (t.m_Parent is not null)
 				t.m_Parent.m_Children[t.m_Parent.m_Children.IndexOf(old)] = t;
 			t.m_Children = old.m_Children;
 			foreach (Transform child in t.m_Children)
@@ -232,7 +232,7 @@ namespace UnityEngine
 				child.gameObject.DestroyNow();
 			foreach (Component c in m_Components.ToArray())
 				c.DestroyNow();
-			if (transform.m_Parent != null)
+			if (transform.m_Parent is not null)
 				transform.m_Parent.m_Children.Remove(transform);
 			transform.m_Parent = null;
 			m_Destroyed = true;

@@ -13,8 +13,8 @@ namespace UnityEngine
 
 		public string name
 		{
-			get { Component c = this as Component; return c != null ? c.gameObject.name : m_Name; }
-			set { Component c = this as Component; if (c != null) c.gameObject.name = value; else m_Name = value; }
+			get { return this is Component c ? c.gameObject.name : m_Name; }
+			set { if (this is Component c) c.gameObject.name = value; else m_Name = value; }
 		}
 
 		public HideFlags hideFlags { get; set; }
@@ -129,7 +129,8 @@ namespace UnityEngine
 		}
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Object && this == (Object)o; }
+		/// <summary>By reference, so that collections keep destroyed objects apart.</summary>
+		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }

@@ -6,5 +6,11 @@ namespace UnityEngine
 		public static int width { get; set; } = 1280;
 
 		public static int height { get; set; } = 720;
+
+		internal static void Reset()
+		{
+			width = 1280;
+			height = 720;
+		}
 	}
 }

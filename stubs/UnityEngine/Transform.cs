@@ -20,14 +20,14 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
-			set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
+			get { return m_Parent is null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
+			set { m_LocalPosition = m_Parent is null ? value : m_Parent.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+			get { return m_Parent is null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
+			set { m_LocalRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
 		public Vector3 eulerAngles
@@ -74,12 +74,12 @@ namespace UnityEngine
 		public Vector3 TransformPoint(Vector3 position)
 		{
 			Vector3 p = m_LocalRotation * Vector3.Scale(m_LocalScale, position) + m_LocalPosition;
-			return m_Parent == null ? p : m_Parent.TransformPoint(p);
+			return m_Parent is null ? p : m_Parent.TransformPoint(p);
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
-			Vector3 p = Quaternion.Inverse(m_LocalRotation) * ((m_Parent == null ? position : m_Parent.InverseTransformPoint(position)) - m_LocalPosition);
+			Vector3 p = Quaternion.Inverse(m_LocalRotation) * ((m_Parent is null ? position : m_Parent.InverseTransformPoint(position)) - m_LocalPosition);
 			return new Vector3(p.x / m_LocalScale.x, p.y / m_LocalScale.y, p.z / m_LocalScale.z);
 		}
 
@@ -100,10 +100,10 @@ namespace UnityEngine
 			Vector3 pos = position;
 			Quaternion rot = rotation;
 			bool was = gameObject.activeInHierarchy;
-			if (m_Parent != null)
+			if (m_Parent is not null)
 				m_Parent.m_Children.Remove(this);
 			m_Parent = parent;
-			if (parent != null)
+			if (parent is not null)
 				parent.m_Children.Add(this);
 			if (worldPositionStays)
 			{
