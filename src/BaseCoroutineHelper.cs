@@ -1,0 +1,6 @@
+/// <summary>
+/// Runs coroutines for code that is no behaviour.
+/// </summary>
+public class BaseCoroutineHelper : SingletonMonoBehaviour<BaseCoroutineHelper>
+{
+}
