@@ -1,4 +1,4 @@
-[ExecuteInEditMode]
+[UnityEngine.ExecuteInEditMode]
 public class LightmapInfoFixed : UnityEngine.MonoBehaviour {
 
 	public int lightmapIndex;

@@ -34,9 +34,9 @@ namespace UnityEngine
 			if (m_Destroyed)
 				return;
 			OnDeactivate();
-			m_Destroyed = true;
 			if (!(this is Transform))
 				m_GameObject.m_Components.Remove(this);
+			m_Destroyed = true;
 		}
 	}
 }

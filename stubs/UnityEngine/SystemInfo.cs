@@ -13,8 +13,5 @@ namespace UnityEngine
 		public static int systemMemorySize { get; set; } = (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20);
 
 		public static string deviceUniqueIdentifier { get; set; } = System.Environment.MachineName;
-
-		/// <summary>The device's memory in MB (this machine's by default).</summary>
-		public static int systemMemorySize { get; set; } = (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20);
 	}
 }
