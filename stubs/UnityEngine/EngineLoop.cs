@@ -11,6 +11,8 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		internal static readonly List<(MonoBehaviour owner, string method, float time)> s_Invokes = new List<(MonoBehaviour, string, float)>();
 		internal static readonly List<Object> s_Destroyed = new List<Object>();
+		/// <summary>Work that finishes asynchronous operations at the start of the next frame.</summary>
+		internal static readonly List<Action> s_NextFrame = new List<Action>();
 
 		/// <summary>Raised by Reset so that other stand-in parts clear their own static state.</summary>
 		internal static event Action Resetting;
@@ -22,6 +24,10 @@ namespace UnityEngine
 		public static void RunFrame()
 		{
 			Time.Step();
+			Action[] due = s_NextFrame.ToArray();
+			s_NextFrame.Clear();
+			foreach (Action a in due)
+				a();
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 			{
 				if (!b.m_Started && b.isActiveAndEnabled)
@@ -66,6 +72,7 @@ namespace UnityEngine
 			s_Coroutines.Clear();
 			s_Invokes.Clear();
 			s_Destroyed.Clear();
+			s_NextFrame.Clear();
 			Time.Reset();
 			Input.Reset();
 			Screen.Reset();
