@@ -1,0 +1,4 @@
+/// ToolTip 的水平停靠方式（首个提交未用到任何取值）
+public enum UTTPlaceH
+{
+}
