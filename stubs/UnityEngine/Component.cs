@@ -21,8 +21,6 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
-		public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
-
 		public void BroadcastMessage(string methodName, object parameter = null) { m_GameObject.BroadcastMessage(methodName, parameter); }
 
 		internal virtual void OnActivate() { }

@@ -3,9 +3,7 @@ namespace UnityEngine
 {
 	public enum DeviceType
 	{
-		Unknown,
 		Handheld,
-		Console,
 		Desktop
 	}
 }

@@ -132,7 +132,5 @@ namespace UnityEngine
 		/// <summary>By reference, so that collections keep destroyed objects apart.</summary>
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 	}
 }
