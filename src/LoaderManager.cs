@@ -245,14 +245,13 @@ public class LoaderManager : SingletonMonoBehaviour<LoaderManager>
             }
 
             // A request is an IEnumerator whose MoveNext waits on IsDone, so yielding it pauses
-            // until that load ends. OnAssetBundleLoadItemComplete fires only when no request was
-            // made.
+            // until that load ends. OnAssetBundleLoadItemComplete fires after that, or at once
+            // when no request was made.
             if (request != null)
             {
                 assetLoader.subLoaders.Add(request);
                 yield return request;
             }
-            else
             {
                 try
                 {

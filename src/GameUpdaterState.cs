@@ -1,0 +1,8 @@
+public enum GameUpdaterState
+{
+	Init,
+	DownloadResList,
+	DownloadResItems,
+	Failure,
+	Complete
+}
