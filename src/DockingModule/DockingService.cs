@@ -237,9 +237,9 @@ namespace DockingModule
 			SetJsonValue("roleName", roleName);
 			SetJsonValue("uid", uid);
 			SetJsonValue("serverName", serverId);
-			SetJsonValue("serverId", roleLevel);
+			SetJsonValue("serverId", serverId);
 
-			SetJsonValue("roleLevel", "1");
+			SetJsonValue("roleLevel", roleLevel);
 			SetJsonValue("gameId", "YOUR_APP_ID");
 			SetJsonValue("did", "1");
 			SetJsonValue("appVersion", "");

@@ -22,8 +22,8 @@ namespace DockingModule
 		{
 			int nCount = 0;
 			// Each pop holds the lock only briefly and handles the message outside it, so a
-			// handler can append without blocking. The check follows the increment, so at most
-			// 1001 messages run per call.
+			// handler can append without blocking. At most MAX_MSG_PER_FRAME messages run per
+			// call.
 			do {
 				
 				CMessage pop = new CMessage();
@@ -40,7 +40,7 @@ namespace DockingModule
 				
 				DockingService.ExecuteMessage(pop);
 				
-			} while (MAX_MSG_PER_FRAME >= ++nCount);
+			} while (MAX_MSG_PER_FRAME > ++nCount);
 			
 		}
 		
