@@ -6,9 +6,9 @@ namespace UnityEngine
 {
 	public sealed class GameObject : Object
 	{
-		[NonSerialized] internal List<Component> m_Components = new List<Component>();
-		[NonSerialized] internal bool m_IsAsset;
-		[NonSerialized] bool m_Active = true;
+		internal List<Component> m_Components = new List<Component>();
+		internal bool m_IsAsset;
+		bool m_Active = true;
 
 		public GameObject() : this("New Game Object") { }
 

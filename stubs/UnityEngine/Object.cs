@@ -8,8 +8,8 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		[NonSerialized] internal string m_Name;
-		[NonSerialized] internal bool m_Destroyed;
+		internal string m_Name;
+		internal bool m_Destroyed;
 
 		public string name
 		{
