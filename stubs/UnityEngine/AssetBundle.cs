@@ -108,17 +108,12 @@ namespace UnityEngine
 
 		public Object LoadAsset(string name)
 		{
-			return LoadAsset(name, typeof(Object));
+			return LoadAsset<Object>(name);
 		}
 
 		public T LoadAsset<T>(string name) where T : Object
 		{
-			return (T)LoadAsset(name, typeof(T));
-		}
-
-		public Object LoadAsset(string name, Type type)
-		{
-			return Find(name, type).FirstOrDefault();
+			return (T)Find(name, typeof(T)).FirstOrDefault();
 		}
 
 		public AssetBundleRequest LoadAssetAsync(string name, Type type)
@@ -128,22 +123,17 @@ namespace UnityEngine
 
 		public Object[] LoadAllAssets()
 		{
-			return LoadAllAssets(typeof(Object));
-		}
-
-		public Object[] LoadAllAssets(Type type)
-		{
-			return Find(null, type).ToArray();
+			return m_Assets.ToArray();
 		}
 
 		public AssetBundleRequest LoadAllAssetsAsync(Type type)
 		{
-			return new AssetBundleRequest(LoadAllAssets(type));
+			return new AssetBundleRequest(Find(null, type).ToArray());
 		}
 
 		IEnumerable<Object> Find(string name, Type type)
 		{
-			return m_Assets.Where(a => (name == null || string.Equals(a.name, name, StringComparison.OrdinalIgnoreCase)) && (type == null || type.IsInstanceOfType(a)));
+			return m_Assets.Where(a => (name == null || string.Equals(a.name, name, StringComparison.OrdinalIgnoreCase)) && type.IsInstanceOfType(a));
 		}
 
 		/// <summary>Unload(true) destroys the assets handed out, as Unity does.</summary>

@@ -29,7 +29,7 @@ namespace UnityEngine
 			return m_Dependencies.Keys.Where(n => n.Contains('.')).GroupBy(n => n.Substring(0, n.LastIndexOf('.'))).Where(g => g.Count() > 1).SelectMany(g => g).ToArray();
 		}
 
-		public string[] GetDirectDependencies(string assetBundleName)
+		string[] GetDirectDependencies(string assetBundleName)
 		{
 			string[] dependencies;
 			return m_Dependencies.TryGetValue(assetBundleName, out dependencies) ? dependencies : new string[0];
