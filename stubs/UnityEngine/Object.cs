@@ -8,8 +8,8 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		[NonSerialized] internal string m_Name;
-		[NonSerialized] internal bool m_Destroyed;
+		internal string m_Name;
+		internal bool m_Destroyed;
 
 		public string name
 		{
@@ -132,7 +132,5 @@ namespace UnityEngine
 		/// <summary>By reference, so that collections keep destroyed objects apart.</summary>
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 	}
 }
