@@ -1,4 +1,4 @@
-/// UIRoot 起来之前的更新界面，持有自己的加载界面
+/// <summary>The update UI shown while UIRoot is not up, with a loading view of its own.</summary>
 public class GameUpdateUI : SingletonMonoBehaviour<GameUpdateUI>
 {
 	public UIGameLoading loading;

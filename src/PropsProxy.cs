@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// 按名字持有引用的组件，由场景（检视面板）填入
+/// <summary>Named references, filled as a scene (the inspector) fills serialized fields.</summary>
 public class PropsProxy : MonoBehaviour
 {
 	[Serializable]
@@ -14,7 +14,7 @@ public class PropsProxy : MonoBehaviour
 
 	public List<Prop> props = new List<Prop>();
 
-	/// 名为 name 的引用；存的是 GameObject 时取其上的 T
+	/// <summary>The reference of that name as T; on a stored GameObject, its T.</summary>
 	public T Get<T>(string name) where T : Component
 	{
 		UnityEngine.Object value = props.Find(p => p.name == name).value;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// 接收平台 SDK（登录服务）回调的 behaviour；SDK 本身不在此重建
+/// <summary>Receives the platform SDK's callbacks; the SDK itself, a sign-in service, is not rebuilt.</summary>
 public class SDKCallBack : MonoBehaviour
 {
 	public static SDKCallBack instance;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// 提示框：标题、正文，按 buttons 标志给出确定/取消按钮
+/// <summary>A dialog: title, text, and an OK and/or a Cancel button by the buttons flags.</summary>
 public class UIAlert : MonoBehaviour
 {
 	public const int OK = 1;
@@ -27,7 +27,7 @@ public class UIAlert : MonoBehaviour
 		return alert;
 	}
 
-	/// 按钮按下时调用：关闭提示框，以该按钮的标志回调
+	/// <summary>What a button calls: closes the dialog and calls the handler with the button's flag.</summary>
 	public void OnButtonClick(int flag)
 	{
 		Destroy(gameObject);

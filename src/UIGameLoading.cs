@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// 加载界面：提示与进度两行文字。静态方法用 UIRoot 下的那一个，GameUpdateUI 持有自己的一个
+/// <summary>A loading view: a tip text and a progress text. The static methods use the one under UIRoot; GameUpdateUI holds its own.</summary>
 public class UIGameLoading : MonoBehaviour
 {
 	public Text m_Tip;

@@ -5,10 +5,10 @@ public static class UIRoot
 	public static GameObject uiRoot;
 	public static Camera uiCamera;
 	public static float scaleFactor = 1f;
-	/// 替换默认加载界面的预设（GameMain 载入后填入）
+	/// <summary>The loading-view prefab that GameMain keeps when a loading bundle arrives; nothing reads it yet.</summary>
 	public static GameObject replaceLoadingAsset;
 
-	/// 在 GameContext.root 下实例化根 UI，取其相机与缩放
+	/// <summary>Instantiates the root UI under GameContext.root and takes its camera and its scale as the scale factor.</summary>
 	public static void InitRootUI(GameObject prefab)
 	{
 		uiRoot = Object.Instantiate(prefab);

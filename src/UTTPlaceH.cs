@@ -1,4 +1,4 @@
-/// ToolTip 的水平停靠方式（首个提交未用到任何取值）
+/// <summary>ToolTip's horizontal placement; no code names a value.</summary>
 public enum UTTPlaceH
 {
 }

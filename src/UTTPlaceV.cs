@@ -1,4 +1,4 @@
-/// ToolTip 的垂直停靠方式（首个提交未用到任何取值）
+/// <summary>ToolTip's vertical placement; no code names a value.</summary>
 public enum UTTPlaceV
 {
 }
