@@ -122,7 +122,7 @@ public class GameMain : MonoBehaviour
 
 		if (assets.Count > 0)
 		{
-			LoadTaskItem task = LoaderManager.Instance.Load(assets, OnPreAssetsLoadComplete, OnPreAssetItemLoaded);
+			LoadTaskItem task = LoaderManager.Instance.Load(assets, OnPreAssetsLoadComplete, OnPreAssetItemLoaded, null);
 			task.OnAssetLoadProgress += UIGameLoading.SetProgress;
 		}
 		else

@@ -1,4 +1,4 @@
-/// <summary>The update UI shown while UIRoot is not up, with a loading view of its own.</summary>
+/// <summary>The update UI shown while UIRoot is not up, with a loading view of its own; it sits under GameContext.root and goes when GameMain broadcasts OnRootUILoaded.</summary>
 public class GameUpdateUI : SingletonMonoBehaviour<GameUpdateUI>
 {
 	public UIGameLoading loading;
@@ -6,6 +6,13 @@ public class GameUpdateUI : SingletonMonoBehaviour<GameUpdateUI>
 	protected override void Awake()
 	{
 		base.Awake();
+		if (GameContext.root != null)
+			transform.SetParent(GameContext.root.transform, false);
 		loading = UIGameLoading.Create(transform);
+	}
+
+	void OnRootUILoaded()
+	{
+		Destroy(gameObject);
 	}
 }
