@@ -40,7 +40,7 @@ namespace XLua
 			}
 		}
 
-		/// <summary>The value at index; a number becomes type when that is an enum or a primitive.</summary>
+		/// <summary>The value at index; a number becomes type when that is an enum.</summary>
 		public object GetObject(IntPtr L, int index, Type type)
 		{
 			switch (Lua.lua_type(L, index))
@@ -52,8 +52,7 @@ namespace XLua
 				case LuaTypes.LUA_TNUMBER:
 					if (type.IsEnum)
 						return Enum.ToObject(type, Lua.lua_tointegerx(L, index, IntPtr.Zero));
-					object n = Lua.lua_isinteger(L, index) ? (object)Lua.lua_tointegerx(L, index, IntPtr.Zero) : Lua.lua_tonumberx(L, index, IntPtr.Zero);
-					return type.IsPrimitive ? Convert.ChangeType(n, type) : n;
+					return Lua.lua_isinteger(L, index) ? (object)Lua.lua_tointegerx(L, index, IntPtr.Zero) : Lua.lua_tonumberx(L, index, IntPtr.Zero);
 				case LuaTypes.LUA_TUSERDATA:
 					IntPtr ud = Lua.luaL_testudata(L, index, "xlua_obj");
 					return ud == IntPtr.Zero ? null : mObjects[Marshal.ReadInt32(ud)];

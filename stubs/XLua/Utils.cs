@@ -19,11 +19,8 @@ namespace XLua
 		internal static void PushFunction(IntPtr L, lua_CSFunction fn)
 		{
 			IntPtr p;
-			lock (sFunctions)
-			{
-				if (!sFunctions.TryGetValue(fn, out p))
-					sFunctions[fn] = p = Marshal.GetFunctionPointerForDelegate(fn);
-			}
+			if (!sFunctions.TryGetValue(fn, out p))
+				sFunctions[fn] = p = Marshal.GetFunctionPointerForDelegate(fn);
 			Lua.lua_pushcclosure(L, p, 0);
 		}
 
