@@ -111,7 +111,7 @@ CS = {}
 			try
 			{
 				string name = Lua.lua_tostring(L, 1);
-				foreach (Func<string, byte[]> loader in ObjectTranslatorPool.Instance.Find(L).luaEnv.mLoaders)
+				foreach (Func<string, byte[]> loader in ObjectTranslatorPool.Instance.Find(L).mLuaEnv.mLoaders)
 				{
 					byte[] code = loader(name);
 					if (code == null)

@@ -8,13 +8,13 @@ namespace XLua
 {
 	public class ObjectTranslator
 	{
-		internal readonly LuaEnv luaEnv;
+		internal readonly LuaEnv mLuaEnv;
 		readonly Dictionary<int, object> mObjects = new Dictionary<int, object>();
 		int mNextIndex;
 
 		internal ObjectTranslator(LuaEnv env)
 		{
-			luaEnv = env;
+			mLuaEnv = env;
 		}
 
 		/// <summary>nil, strings, numbers and booleans as Lua values, anything else as an object userdata.</summary>

@@ -14,13 +14,13 @@ namespace XLua
 		public const int SETTER_IDX = -1;
 
 		/// <summary>Every delegate handed to native code, kept alive here with its pointer.</summary>
-		static readonly Dictionary<lua_CSFunction, IntPtr> sFunctions = new Dictionary<lua_CSFunction, IntPtr>();
+		static readonly Dictionary<lua_CSFunction, IntPtr> mFunctions = new Dictionary<lua_CSFunction, IntPtr>();
 
 		internal static void PushFunction(IntPtr L, lua_CSFunction fn)
 		{
 			IntPtr p;
-			if (!sFunctions.TryGetValue(fn, out p))
-				sFunctions[fn] = p = Marshal.GetFunctionPointerForDelegate(fn);
+			if (!mFunctions.TryGetValue(fn, out p))
+				mFunctions[fn] = p = Marshal.GetFunctionPointerForDelegate(fn);
 			Lua.lua_pushcclosure(L, p, 0);
 		}
 
