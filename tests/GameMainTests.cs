@@ -46,8 +46,9 @@ public class GameMainTests : EngineTest
 	public void GameRunsFromAwakeToLuaMain()
 	{
 		GameMain game = StartGame();
-		Assert.True(RunUntil(() => GameUpdateUI.Instance.loading.m_Progress.text != ""));
-		Assert.Same(game.transform, GameUpdateUI.Instance.transform.parent);
+		GameUpdateUI update = null;
+		Assert.True(RunUntil(() => (update = game.GetComponentInChildren<GameUpdateUI>()) != null));
+		Assert.Equal("正在加载资源（此过程不消耗流量）", update.loading.m_Tip.text);
 
 		Assert.True(RunUntil(() => Log.Contains(Started)));
 		Assert.Same(game.transform, UIRoot.uiRoot.transform.parent);
