@@ -13,15 +13,14 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-
-		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
-		public void BroadcastMessage(string methodName, object parameter = null) { m_GameObject.BroadcastMessage(methodName, parameter); }
+		/// <summary>Calls the method by name on every script of this object and its active children.</summary>
+		public void BroadcastMessage(string methodName, object parameter = null)
+		{
+			if (!m_GameObject.Broadcast(methodName, parameter))
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
 
 		internal virtual void OnActivate() { }
 

@@ -7,7 +7,7 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour m_Owner;
-		internal readonly IEnumerator m_Routine;
+		readonly IEnumerator m_Routine;
 		internal int m_Frame = -1;
 		internal bool m_Done;
 		object m_Wait;

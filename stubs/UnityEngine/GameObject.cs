@@ -10,8 +10,6 @@ namespace UnityEngine
 		internal bool m_IsAsset;
 		bool m_Active = true;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, false, true) { }
 
 		internal GameObject(string name, bool asset, bool active)
@@ -132,15 +130,10 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
-			return (T)(object)GetComponent(typeof(T));
-		}
-
-		public Component GetComponent(Type type)
-		{
 			foreach (Component c in m_Components)
-				if (type.IsInstanceOfType(c))
-					return c;
-			return null;
+				if (c is T)
+					return (T)(object)c;
+			return default(T);
 		}
 
 		public T[] GetComponents<T>()
@@ -187,13 +180,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		/// <summary>Calls the method by name on every script of this object and its active children.</summary>
-		public void BroadcastMessage(string methodName, object parameter = null)
-		{
-			if (!Broadcast(methodName, parameter))
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
 		bool Send(string methodName, object value)
 		{
 			bool found = false;
@@ -206,7 +192,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		bool Broadcast(string methodName, object parameter)
+		internal bool Broadcast(string methodName, object parameter)
 		{
 			bool found = Send(methodName, parameter);
 			foreach (Transform child in transform.m_Children.ToArray())

@@ -109,19 +109,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.Stop();
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in EngineLoop.s_Coroutines.ToArray())
-				if (c.m_Routine == routine)
-					c.Stop();
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in EngineLoop.s_Coroutines.ToArray())
@@ -142,11 +129,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			EngineLoop.s_Invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineLoop.s_Invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName);
 		}
 	}
 }

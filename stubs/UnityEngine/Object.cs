@@ -28,11 +28,6 @@ namespace UnityEngine
 				EngineLoop.s_Destroyed.Add(obj);
 		}
 
-		/// <summary>Scenes here unload no objects, so every object already outlives a scene load.</summary>
-		public static void DontDestroyOnLoad(Object target)
-		{
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Instantiate((Object)original);

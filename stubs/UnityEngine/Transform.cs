@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal Transform() { }
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
 		public Vector3 position
@@ -30,11 +29,7 @@ namespace UnityEngine
 			set { m_LocalRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
@@ -62,7 +57,7 @@ namespace UnityEngine
 		/// <summary>Turns by the Euler angles about the object's own axes.</summary>
 		public void Rotate(Vector3 eulers)
 		{
-			m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+			m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
 		}
 
 		/// <summary>Turns the forward toward the point, with up toward the world's up.</summary>
@@ -83,16 +78,7 @@ namespace UnityEngine
 			return new Vector3(p.x / m_LocalScale.x, p.y / m_LocalScale.y, p.z / m_LocalScale.z);
 		}
 
-		public Transform parent
-		{
-			get { return m_Parent; }
-			set { SetParent(value); }
-		}
-
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
+		public Transform parent { get { return m_Parent; } }
 
 		/// <summary>Keeps the world position and rotation if asked; the object wakes or sleeps with its new parent.</summary>
 		public void SetParent(Transform parent, bool worldPositionStays)
@@ -117,23 +103,6 @@ namespace UnityEngine
 				else
 					gameObject.Activate();
 			}
-		}
-
-		public int childCount { get { return m_Children.Count; } }
-
-		public Transform GetChild(int index) { return m_Children[index]; }
-
-		/// <summary>A child by name, or a path of names separated by '/'.</summary>
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				t = t.m_Children.Find(c => c.m_GameObject.m_Name == part);
-				if (t == null)
-					return null;
-			}
-			return t;
 		}
 	}
 }
