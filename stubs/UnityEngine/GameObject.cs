@@ -136,30 +136,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in m_Components)
-				if (c is T)
-					list.Add((T)(object)c);
-			return list.ToArray();
-		}
-
 		/// <summary>Depth first over this object and its children; only objects active in the hierarchy count.</summary>
 		public T GetComponentInChildren<T>()
 		{
-			if (!activeInHierarchy)
-				return default(T);
-			T found = GetComponent<T>();
-			if (found != null)
-				return found;
-			foreach (Transform child in transform.m_Children)
-			{
-				found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null)
-					return found;
-			}
-			return default(T);
+			T[] all = GetComponentsInChildren<T>();
+			return all.Length > 0 ? all[0] : default(T);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -167,7 +148,9 @@ namespace UnityEngine
 			List<T> list = new List<T>();
 			if (includeInactive || activeInHierarchy)
 			{
-				list.AddRange(GetComponents<T>());
+				foreach (Component c in m_Components)
+					if (c is T)
+						list.Add((T)(object)c);
 				foreach (Transform child in transform.m_Children)
 					list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
 			}
