@@ -1,0 +1,10 @@
+// Stand-in for the DOTween library: the ease curves the game names.
+namespace DG.Tweening
+{
+	public enum Ease
+	{
+		Linear,
+		InOutSine,
+		OutQuint,
+	}
+}
