@@ -36,7 +36,7 @@ public class CameraControl
 
 	public void OnUpdate(float deltaTime)
 	{
-		if (!active || m_Camera == null || m_Target == null)
+		if (!active)
 			return;
 
 		Transform cam = m_Camera.transform;

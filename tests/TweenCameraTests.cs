@@ -1,6 +1,5 @@
 using System;
 using ArtHelper;
-using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
@@ -64,7 +63,7 @@ public class TweenCameraTests : EngineTest
 	{
 		GameObject go = new GameObject("Button");
 		go.transform.localScale = new Vector3(2f, 2f, 2f);
-		UIScaleAnimation anim = go.AddComponent<UIScaleAnimation>();
+		go.AddComponent<UIScaleAnimation>();
 		Near(1f, go.transform.localScale.x);
 
 		// InOutSine at a third of the way is a quarter of the change.
