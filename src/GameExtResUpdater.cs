@@ -397,7 +397,8 @@ public class GameExtResUpdater : MonoBehaviour
             if (mDownloadCancel)
             {
                 GLogger.Error("下载失败时，取消下载");
-                mState = GameUpdaterState.Init;
+                if (mState != GameUpdaterState.Failure)
+                    mState = GameUpdaterState.Init;
                 break;
             }
         }
@@ -538,7 +539,6 @@ public class GameExtResUpdater : MonoBehaviour
                     {
                         md5Old = item.md5.ToString();
                     }
-                    mAsyncWriteState = AsyncWriteFileState.Failure;
                     APMCode = 1505;
 
                     string responseHeader = "响应头：";  // 在日志中发现有的响应头里没有content-length，导致超时
@@ -555,15 +555,16 @@ public class GameExtResUpdater : MonoBehaviour
 
                     APMError = "md5不正确 " + downUnit.url + " 当前：" + MD5New + " 目标:" + md5Old + " 目标资源ip地址为:"+ GameUtility.GetCdnIpAddress() + " " + responseHeader;
                     ErrorText = string.Format("GameExtResUpdater : HttpWebRequest Download File MD5 Not Pass ({0}({1}/{2}))", downUnit.url, newMd5, md5Old);
+                    mAsyncWriteState = AsyncWriteFileState.Failure;
                     
                 }
             }
             else
             {
-                mAsyncWriteState = AsyncWriteFileState.Failure;
                 APMCode = 1503;
                 APMError = "下载失败 " + downUnit.url + "\n " + downInfo.downError;
                 ErrorText = string.Format("GameExtResUpdater : HttpWebRequest Download Failed ({0})", downUnit.url);
+                mAsyncWriteState = AsyncWriteFileState.Failure;
             }
         },
         (curSize, totalSize) => {
