@@ -10,8 +10,6 @@ namespace UnityEngine
 		internal bool m_IsAsset;
 		bool m_Active = true;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, false, true) { }
 
 		internal GameObject(string name, bool asset, bool active)
@@ -132,41 +130,17 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
-			return (T)(object)GetComponent(typeof(T));
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in m_Components)
-				if (type.IsInstanceOfType(c))
-					return c;
-			return null;
-		}
-
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
 			foreach (Component c in m_Components)
 				if (c is T)
-					list.Add((T)(object)c);
-			return list.ToArray();
+					return (T)(object)c;
+			return default(T);
 		}
 
 		/// <summary>Depth first over this object and its children; only objects active in the hierarchy count.</summary>
 		public T GetComponentInChildren<T>()
 		{
-			if (!activeInHierarchy)
-				return default(T);
-			T found = GetComponent<T>();
-			if (found != null)
-				return found;
-			foreach (Transform child in transform.m_Children)
-			{
-				found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null)
-					return found;
-			}
-			return default(T);
+			T[] all = GetComponentsInChildren<T>();
+			return all.Length > 0 ? all[0] : default(T);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -174,7 +148,9 @@ namespace UnityEngine
 			List<T> list = new List<T>();
 			if (includeInactive || activeInHierarchy)
 			{
-				list.AddRange(GetComponents<T>());
+				foreach (Component c in m_Components)
+					if (c is T)
+						list.Add((T)(object)c);
 				foreach (Transform child in transform.m_Children)
 					list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
 			}
@@ -185,13 +161,6 @@ namespace UnityEngine
 		{
 			if (!Send(methodName, value))
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		/// <summary>Calls the method by name on every script of this object and its active children.</summary>
-		public void BroadcastMessage(string methodName, object parameter = null)
-		{
-			if (!Broadcast(methodName, parameter))
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 
 		bool Send(string methodName, object value)
@@ -206,7 +175,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		bool Broadcast(string methodName, object parameter)
+		internal bool Broadcast(string methodName, object parameter)
 		{
 			bool found = Send(methodName, parameter);
 			foreach (Transform child in transform.m_Children.ToArray())
