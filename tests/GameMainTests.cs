@@ -47,13 +47,13 @@ public class GameMainTests : EngineTest
 	{
 		GameMain game = StartGame();
 		GameUpdateUI update = null;
-		Assert.True(RunUntil(() => (update = game.GetComponentInChildren<GameUpdateUI>()) != null));
+		Assert.True(RunUntil(() => (update = game.gameObject.GetComponentInChildren<GameUpdateUI>()) != null));
 		Assert.Equal("正在加载资源（此过程不消耗流量）", update.loading.m_Tip.text);
 
 		Assert.True(RunUntil(() => Log.Contains(Started)));
 		Assert.Same(game.transform, UIRoot.uiRoot.transform.parent);
 		Assert.NotNull(UIRoot.uiCamera);
-		Assert.Null(game.GetComponentInChildren<GameUpdateUI>());
+		Assert.Null(game.gameObject.GetComponentInChildren<GameUpdateUI>());
 		UIGameLoading loading = UIRoot.uiRoot.GetComponentInChildren<UIGameLoading>();
 		Assert.Equal(new[] { "资源加载完毕，祝您游戏愉快", "100%" }, new[] { loading.m_Tip.text, loading.m_Progress.text });
 		Assert.Contains("use 64bit luabytecode", Log);
