@@ -128,14 +128,17 @@ public class ArtHelperTests : EngineTest
 		Frames(30);
 		Near(new Vector3(0, 0, -9f), cam.position);
 
+		// The first frame of a touch adds no delta.
 		Input.SetTouches(Finger(0, 0, 100), Finger(1, 100, 0), Finger(2, 200, 0));
+		Frames(1);
+		Assert.Equal(0f, cam.position.x, 3);
 		Frames(1);
 		Input.SetTouches();
 		Frames(30);
 		Assert.True(cam.position.x < -0.1f);
 
 		Input.SetTouches(Finger(0, 0, 1000));
-		Frames(2);
+		Frames(3);
 		Input.SetTouches();
 		Frames(30);
 		Assert.InRange(cam.eulerAngles.y, 1f, 90f);

@@ -98,19 +98,6 @@ namespace ArtHelper
 						}
 						firstTouch = false;
 					} else {
-						firstTouch = true;
-					}
-				}
-
-
-				if (Input.multiTouchEnabled) {
-					if (Input.touchCount > 0) {
-						if (!firstTouch) {
-							xAxis += (Input.GetTouch (0).deltaPosition.x * 0.01f);
-							yAxis += (Input.GetTouch (0).deltaPosition.y * 0.01f);
-						}
-						firstTouch = false;
-					} else {
 						// When the fingers lift, the target is placed along the current camera
 						// forward, so the next gesture works about the new view.
 						if (!firstTouch) {
