@@ -122,7 +122,7 @@ public class GameMain : MonoBehaviour
 
 		if (assets.Count > 0)
 		{
-			LoadTaskItem task = LoaderManager.Instance.Load(assets, OnPreAssetsLoadComplete, OnPreAssetItemLoaded, null);
+			LoadTaskItem task = LoaderManager.Instance.Load(assets, OnPreAssetsLoadComplete, OnPreAssetItemLoaded);
 			task.OnAssetLoadProgress += UIGameLoading.SetProgress;
 		}
 		else

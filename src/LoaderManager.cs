@@ -130,7 +130,7 @@ public class LoaderManager : SingletonMonoBehaviour<LoaderManager>
     /// <param name="assetbundles">ab包名</param>
     /// <param name="onAssetBundleLoadComplete">加载完成</param>
     /// <param name="args">自定义参数</param>
-    public LoadTaskItem Load(List<string> assetbundles, OnLoadComplete onAssetBundleLoadComplete, OnLoadItemComplete onAssetBundleLoadItemComplete, object args)
+    public LoadTaskItem Load(List<string> assetbundles, OnLoadComplete onAssetBundleLoadComplete, OnLoadItemComplete onAssetBundleLoadItemComplete, object args = null)
     {
         LoadTaskItem assetLoader = PoolManager<LoadTaskItem>.Get();
         assetLoader.Reset();
