@@ -9,33 +9,20 @@ public class Loom : SingletonMonoBehaviour<Loom>
 {
 	private static List<Action> m_Queue = new List<Action>();
 
-	[ThreadStatic]
-	private static bool m_IsWorker;
-
 	/// <summary>
 	/// Called from the main thread, so the behaviour that drains the queue is made there.
 	/// </summary>
 	public static void RunAsync(Action action)
 	{
 		_ = Instance;
-		ThreadPool.QueueUserWorkItem(_ =>
-		{
-			m_IsWorker = true;
-			try
-			{
-				action();
-			}
-			finally
-			{
-				m_IsWorker = false;
-			}
-		});
+		ThreadPool.QueueUserWorkItem(_ => action());
 	}
 
+	/// <summary>
+	/// Called from work that RunAsync started, so the Loom is up.
+	/// </summary>
 	public static void QueueOnMainThread(Action action)
 	{
-		if (!m_IsWorker)
-			_ = Instance;
 		lock (m_Queue)
 			m_Queue.Add(action);
 	}
