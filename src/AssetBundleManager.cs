@@ -320,14 +320,15 @@ public class AssetBundleManager
 	}
 
 	/// <summary>
-	/// A bundle with variants in the manifest ("tex.ab.hd", "tex.ab.sd") resolves to the one of an active variant.
+	/// A bundle with variants in the manifest ("tex.ab.hd", "tex.ab.sd"), named with or without one, resolves to the one of an active variant.
 	/// </summary>
 	private static string RemapVariantName(string abName)
 	{
 		if (AssetBundleManifestObject == null)
 			return abName;
-		string baseName = abName.Substring(0, Math.Max(abName.LastIndexOf('.'), 0));
-		foreach (string name in AssetBundleManifestObject.GetAllAssetBundlesWithVariant())
+		string[] variants = AssetBundleManifestObject.GetAllAssetBundlesWithVariant();
+		string baseName = Array.IndexOf(variants, abName) >= 0 ? abName.Substring(0, abName.LastIndexOf('.')) : abName;
+		foreach (string name in variants)
 		{
 			int dot = name.LastIndexOf('.');
 			if (name.Substring(0, dot) == baseName && activeVariants.Contains(name.Substring(dot + 1)))
