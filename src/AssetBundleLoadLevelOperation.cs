@@ -21,9 +21,6 @@ public class AssetBundleLoadLevelOperation : AssetBundleLoadOperation
 
 	public override bool Update()
 	{
-		if (m_Request != null)
-			return false;
-
 		if (AssetBundleManager.GetLoadedAssetBundle(m_AssetBundleName, out m_DownloadingError) != null)
 		{
 			m_Request = SceneManager.LoadSceneAsync(m_LevelName, m_IsAdditive ? LoadSceneMode.Additive : LoadSceneMode.Single);

@@ -28,7 +28,7 @@ public class BaseLogger
 			return;
 
 		string message = args == null || args.Length == 0 ? format : string.Format(format, args);
-		if (level == LogLevel.Debug || level == LogLevel.Info)
+		if (level == LogLevel.Info)
 			Debug.Log(message);
 		else if (level == LogLevel.Warning)
 			Debug.LogWarning(message);

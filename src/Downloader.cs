@@ -12,7 +12,7 @@ public static class Downloader
 	public class DownloadUnit
 	{
 		public string url;
-		public string savePath;
+		internal string savePath;
 		public byte[] bytes;
 		/// <summary>
 		/// The response headers, "name: value" each.
@@ -53,8 +53,7 @@ public static class Downloader
 						while ((read = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0)
 						{
 							data.Write(buffer, 0, read);
-							if (onProgress != null)
-								onProgress(data.Length, Math.Max(total, data.Length));
+							onProgress(data.Length, Math.Max(total, data.Length));
 						}
 					}
 					unit.bytes = data.ToArray();

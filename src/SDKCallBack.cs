@@ -10,9 +10,4 @@ public class SDKCallBack : MonoBehaviour
 	{
 		instance = this;
 	}
-
-	void OnDestroy()
-	{
-		instance = null;
-	}
 }
