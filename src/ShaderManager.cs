@@ -9,10 +9,11 @@ public static class ShaderManager
 	private static Dictionary<string, Shader> m_Shaders = new Dictionary<string, Shader>();
 
 	/// <summary>
-	/// Keeps the shaders among the shader bundle's assets by name.
+	/// Keeps the shaders among the shader bundle's assets by name, in place of an earlier game's.
 	/// </summary>
 	public static void Init(Object[] assets)
 	{
+		m_Shaders.Clear();
 		foreach (Object asset in assets)
 		{
 			Shader shader = asset as Shader;
