@@ -4,8 +4,8 @@ using UnityEngine.UI;
 /// <summary>A loading view: a tip text and a progress text. The static methods use the one under UIRoot; GameUpdateUI holds its own.</summary>
 public class UIGameLoading : MonoBehaviour
 {
-	public Text m_Tip;
-	public Text m_Progress;
+	private Text m_Tip;
+	private Text m_Progress;
 
 	private static UIGameLoading s_Current;
 

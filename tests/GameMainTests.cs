@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class GameMainTests : EngineTest
@@ -48,14 +50,14 @@ public class GameMainTests : EngineTest
 		GameMain game = StartGame();
 		GameUpdateUI update = null;
 		Assert.True(RunUntil(() => (update = game.gameObject.GetComponentInChildren<GameUpdateUI>()) != null));
-		Assert.Equal("正在加载资源（此过程不消耗流量）", update.loading.m_Tip.text);
+		Assert.Equal("正在加载资源（此过程不消耗流量）", update.loading.GetComponentsInChildren<Text>()[0].text);
 
 		Assert.True(RunUntil(() => Log.Contains(Started)));
 		Assert.Same(game.transform, UIRoot.uiRoot.transform.parent);
 		Assert.NotNull(UIRoot.uiCamera);
 		Assert.Null(game.gameObject.GetComponentInChildren<GameUpdateUI>());
 		UIGameLoading loading = UIRoot.uiRoot.GetComponentInChildren<UIGameLoading>();
-		Assert.Equal(new[] { "资源加载完毕，祝您游戏愉快", "100%" }, new[] { loading.m_Tip.text, loading.m_Progress.text });
+		Assert.Equal(new[] { "资源加载完毕，祝您游戏愉快", "100%" }, loading.GetComponentsInChildren<Text>().Select(t => t.text));
 		Assert.Contains("use 64bit luabytecode", Log);
 		Assert.Contains("配置加载完毕，共2个", Log);
 		Assert.DoesNotContain(Log, l => l.Contains("no receiver") || l.Contains("Exception"));

@@ -183,15 +183,15 @@ public class UITests : EngineTest
 	public void LoadingViewsShowTipAndProgressBeforeAndAfterTheRootUI()
 	{
 		GameUpdateUI.Instance.loading.Display("正在加载资源", "", 0.25f);
-		Assert.Equal("25%", GameUpdateUI.Instance.loading.m_Progress.text);
+		Assert.Equal("25%", GameUpdateUI.Instance.loading.GetComponentsInChildren<Text>()[1].text);
 
 		InitRoot(0.5f);
 		UIGameLoading.Show("正在加载资源", 0);
 		UIGameLoading.SetProgress(0.5f);
 		UIGameLoading view = UIRoot.uiRoot.GetComponentInChildren<UIGameLoading>();
-		Assert.Equal(new[] { "正在加载资源", "50%" }, new[] { view.m_Tip.text, view.m_Progress.text });
+		Assert.Equal(new[] { "正在加载资源", "50%" }, view.GetComponentsInChildren<Text>().Select(t => t.text));
 		UIGameLoading.Show("资源加载完毕");
-		Assert.Equal("资源加载完毕", view.m_Tip.text);
+		Assert.Equal("资源加载完毕", view.GetComponentsInChildren<Text>()[0].text);
 
 		Assert.Same(GameContext.root.transform, UIRoot.uiRoot.transform.parent);
 		Assert.NotNull(UIRoot.uiCamera);
