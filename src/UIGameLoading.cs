@@ -7,7 +7,7 @@ public class UIGameLoading : MonoBehaviour
 	private Text m_Tip;
 	private Text m_Progress;
 
-	private static UIGameLoading s_Current;
+	private static UIGameLoading m_Current;
 
 	public static UIGameLoading Create(Transform parent)
 	{
@@ -56,9 +56,9 @@ public class UIGameLoading : MonoBehaviour
 	{
 		get
 		{
-			if (s_Current == null)
-				s_Current = Create(UIRoot.uiRoot.transform);
-			return s_Current;
+			if (m_Current == null)
+				m_Current = Create(UIRoot.uiRoot.transform);
+			return m_Current;
 		}
 	}
 }
