@@ -5,15 +5,6 @@ using Xunit;
 
 public class ArtHelperTests : EngineTest
 {
-	static void Near(float expected, float actual) { Assert.InRange(actual, expected - 0.01f, expected + 0.01f); }
-
-	static void Near(Vector3 expected, Vector3 actual)
-	{
-		Near(expected.x, actual.x);
-		Near(expected.y, actual.y);
-		Near(expected.z, actual.z);
-	}
-
 	[Fact]
 	public void RotateCharacterSpinsRotateSpeedDegreesAFrame()
 	{

@@ -7,18 +7,6 @@ using Xunit;
 
 public class BundleTests : EngineTest
 {
-	string Android { get { return Application.streamingAssetsPath + "/Android/"; } }
-
-	/// <summary>The manifest bundle with a line `bundle: dependencies` each, then LoaderManager initialized with it.</summary>
-	LoaderManager Init(params string[] manifest)
-	{
-		MakeBundle(Android + "Android", ("AssetBundleManifest.manifest", string.Join("\n", manifest)));
-		LoaderManager loader = LoaderManager.Instance;
-		loader.StartCoroutine(loader.Initialize());
-		Assert.True(RunUntil(() => AssetBundleManager.AssetBundleManifestObject != null));
-		return loader;
-	}
-
 	[Fact]
 	public void LoaderManagerLoadsBundlesAssetsAndLists()
 	{
@@ -26,7 +14,7 @@ public class BundleTests : EngineTest
 		MakeBundle(Android + "common.ab", ("common.txt", "c"));
 		for (int i = 0; i < 9; i++)
 			MakeBundle(Android + "b" + i + ".ab", ("b" + i + ".txt", "text" + i));
-		LoaderManager loader = Init("ui/uiroot.ab: common.ab", "common.ab:");
+		LoaderManager loader = InitLoader("ui/uiroot.ab: common.ab", "common.ab:");
 
 		LoadedAssetBundle root = null;
 		string text = null, listed = null;
@@ -57,7 +45,7 @@ public class BundleTests : EngineTest
 	[Fact]
 	public void MissingBundleLogsItsErrorAndStillCallsBack()
 	{
-		LoaderManager loader = Init("");
+		LoaderManager loader = InitLoader("");
 		int calls = 0;
 		loader.Load(new List<string> { "missing.ab" }, (ab, args) => calls += ab == null ? 10 : 0, (ab, args) => calls += ab == null ? 1 : 0, null);
 		Assert.True(RunUntil(() => calls == 11));
@@ -68,7 +56,7 @@ public class BundleTests : EngineTest
 	public void SceneBundleLoadsAndUnloadsItsScene()
 	{
 		MakeBundle(Android + "scenes/town.ab", ("town.unity", ""));
-		LoaderManager loader = Init("scenes/town.ab:");
+		LoaderManager loader = InitLoader("scenes/town.ab:");
 		LoadedAssetBundle loaded = null;
 		LoadTaskItem task = loader.Load("scenes/town.ab", (ab, args) => loaded = ab);
 		task.sceneName = "scenes/town.ab";
@@ -86,7 +74,7 @@ public class BundleTests : EngineTest
 		MakeBundle(Android + "a.ab", ("a.txt", "a"));
 		MakeBundle(Android + "dep.ab", ("dep.txt", "d"));
 		MakeBundle(Android + "shared.ab", ("shared.txt", "s"));
-		LoaderManager loader = Init("a.ab: dep.ab", "dep.ab:", "shared.ab:");
+		LoaderManager loader = InitLoader("a.ab: dep.ab", "dep.ab:", "shared.ab:");
 		AssetBundleManager.SetCommonAssetBundle("shared.ab");
 		loader.Load("a.ab", (ab, args) => AssetBundleManager.ReferenceAssetBundle(ab.assetBundleName));
 		loader.Load("shared.ab", null);
@@ -109,7 +97,7 @@ public class BundleTests : EngineTest
 		ResItem item = new ResItem();
 		item.Update("a.ab", Engine.MD5Hash.Get(File.ReadAllBytes(cached)), 1);
 		ApplicationConfig.AddLocalItem(item);
-		LoaderManager loader = Init("a.ab:");
+		LoaderManager loader = InitLoader("a.ab:");
 		Assert.Equal(cached, AssetBundleManager.GetRealResPath("a.ab"));
 
 		string text = null;
@@ -129,7 +117,7 @@ public class BundleTests : EngineTest
 	{
 		MakeBundle(Android + "tex.ab.sd", ("tex.txt", "sd"));
 		MakeBundle(Android + "tex.ab.hd", ("tex.txt", "hd"));
-		LoaderManager loader = Init("tex.ab.sd:", "tex.ab.hd:");
+		LoaderManager loader = InitLoader("tex.ab.sd:", "tex.ab.hd:");
 		AssetBundleManager.SwitchSDAssetBundleVariant(true);
 		string text = null;
 		loader.Load("tex.ab.hd", "tex", typeof(TextAsset), (ab, args) => text = ab.GetAsset<TextAsset>().text);

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -139,7 +140,6 @@ public class DownloadTests : EngineTest
 	/// <summary>The bundles, each holding a text asset named after it, on the CDN alone; LoaderManager initialized on an empty manifest.</summary>
 	LoaderManager Loader(params string[] bundles)
 	{
-		MakeBundle(Application.streamingAssetsPath + "/Android/Android", ("AssetBundleManifest.manifest", ""));
 		foreach (string name in bundles)
 		{
 			string zip = TempDir + "/cdn/" + name, asset = Path.GetFileNameWithoutExtension(name);
@@ -147,10 +147,7 @@ public class DownloadTests : EngineTest
 			m_Cdn.Files["Android/" + name] = File.ReadAllBytes(zip);
 		}
 		AssetBundleManager.SetAssetBundleDownLoadURL();
-		LoaderManager loader = LoaderManager.Instance;
-		loader.StartCoroutine(loader.Initialize());
-		Assert.True(RunUntil(() => AssetBundleManager.AssetBundleManifestObject != null));
-		return loader;
+		return InitLoader();
 	}
 
 	[Fact]
@@ -176,10 +173,17 @@ public class DownloadTests : EngineTest
 	public void AtMostFiveBundlesDownloadAtOnceAndAFailedOneEndsWithItsError()
 	{
 		LoaderManager loader = Loader("p0.ab", "p1.ab", "p2.ab", "p3.ab", "p4.ab");
-		m_Cdn.Delay = 200;
+		TaskCompletionSource<bool> open = new TaskCompletionSource<bool>();
+		m_Cdn.Gate = open.Task;
 		List<string> loaded = new List<string>();
 		foreach (string name in new[] { "p0.ab", "p1.ab", "gone.ab", "p2.ab", "p3.ab", "p4.ab" })
 			loader.Load(name, (ab, args) => loaded.Add(ab == null ? name + " failed" : ab.assetBundleName)).loadFromCacheOrWebServer = true;
+		// The CDN holds its answers until five downloads wait on it, and a while longer for a sixth that must not come.
+		Assert.True(RunUntil(() => m_Cdn.MaxAtOnce >= 5));
+		Frames(10);
+		Thread.Sleep(200);
+		Frames(10);
+		open.SetResult(true);
 		Assert.True(RunUntil(() => loaded.Count == 6));
 
 		Assert.Equal(5, m_Cdn.MaxAtOnce);
@@ -189,13 +193,14 @@ public class DownloadTests : EngineTest
 		Assert.Contains(Log, l => l.Contains("gone.ab") && l.Contains("404"));
 	}
 
-	/// <summary>A CDN on 127.0.0.1: serves Files by path (404 for the rest) after Delay ms, counting requests and the most answered at once.</summary>
+	/// <summary>A CDN on 127.0.0.1: serves Files by path (404 for the rest) once Gate ends, counting requests and the most answered at once.</summary>
 	sealed class Cdn : IDisposable
 	{
 		public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
 		public readonly Dictionary<string, int> Hits = new Dictionary<string, int>();
 		public readonly string Url;
-		public int Delay, MaxAtOnce;
+		public Task Gate = Task.CompletedTask;
+		public int MaxAtOnce;
 		int m_AtOnce;
 		readonly HttpListener m_Listener = new HttpListener();
 
@@ -221,13 +226,15 @@ public class DownloadTests : EngineTest
 		{
 			string path = c.Request.Url.AbsolutePath.TrimStart('/');
 			byte[] bytes;
+			Task gate;
 			lock (this)
 			{
 				Hits[path] = Hits.GetValueOrDefault(path) + 1;
 				MaxAtOnce = Math.Max(MaxAtOnce, ++m_AtOnce);
 				Files.TryGetValue(path, out bytes);
+				gate = Gate;
 			}
-			await Task.Delay(Delay);
+			await gate;
 			lock (this)
 				m_AtOnce--;
 			if (bytes == null)

@@ -30,15 +30,14 @@ public class GameMainTests : EngineTest
 	/// <summary>The game's StreamingAssets: the manifest bundle, the UI root (unless left out), shader, config and Lua bundles.</summary>
 	static GameMain StartGame(bool uiRoot = true)
 	{
-		string android = Application.streamingAssetsPath + "/Android/";
-		MakeBundle(android + "Android", ("AssetBundleManifest.manifest", "ui/uiroot.ab:\nshader.ab:\nconfig.ab:\nlua32.ab:\nlua64.ab:"));
+		MakeBundle(Android + "Android", ("AssetBundleManifest.manifest", "ui/uiroot.ab:\nshader.ab:\nconfig.ab:\nlua32.ab:\nlua64.ab:"));
 		if (uiRoot)
-			MakeBundle(android + ResUrl.UIRootPath, ("uiroot.prefab", "UnityEngine.Camera"));
-		MakeBundle(android + ResUrl.ShaderPath, ("Standard.shader", ""));
-		MakeBundle(android + ResUrl.ConfigPath, ("item.txt", "1"), ("skill.txt", "2"));
+			MakeBundle(Android + ResUrl.UIRootPath, ("uiroot.prefab", "UnityEngine.Camera"));
+		MakeBundle(Android + ResUrl.ShaderPath, ("Standard.shader", ""));
+		MakeBundle(Android + ResUrl.ConfigPath, ("item.txt", "1"), ("skill.txt", "2"));
 		string main = "print('Lua main ran: ' .. tostring(CS.AssetBundleManager.ExistAssetBundle('config.ab')))";
-		MakeBundle(android + ResUrl.LuaListFileResPath32, ("main.lua", main));
-		MakeBundle(android + ResUrl.LuaListFileResPath64, ("main.lua", main));
+		MakeBundle(Android + ResUrl.LuaListFileResPath32, ("main.lua", main));
+		MakeBundle(Android + ResUrl.LuaListFileResPath64, ("main.lua", main));
 		return new GameObject("GameMain").AddComponent<GameMain>();
 	}
 
@@ -76,7 +75,7 @@ public class GameMainTests : EngineTest
 	public void MissingUIRootBundleLogsItsError()
 	{
 		StartGame(false);
-		Assert.True(RunUntil(() => Log.Exists(l => l.Contains("uiroot.ab")), 50));
+		Assert.True(RunUntil(() => Log.Exists(l => l.Contains("uiroot.ab"))));
 		Frames(20);
 		Assert.True(UIRoot.uiRoot == null);
 		Assert.DoesNotContain(Started, Log);

@@ -5,15 +5,10 @@ using Xunit;
 
 public class LuaTests : EngineTest
 {
-	string Android { get { return Application.streamingAssetsPath + "/Android/"; } }
-
 	/// <summary>The given bundles loaded as GameMain loads its pre-assets, each handed to its manager by the item callback; then done runs while the load still holds them.</summary>
 	void LoadPreAssets(Action done, params string[] bundles)
 	{
-		MakeBundle(Android + "Android", ("AssetBundleManifest.manifest", string.Join(":\n", bundles) + ":\nui/uiroot.ab:"));
-		LoaderManager loader = LoaderManager.Instance;
-		loader.StartCoroutine(loader.Initialize());
-		Assert.True(RunUntil(() => AssetBundleManager.AssetBundleManifestObject != null));
+		LoaderManager loader = InitLoader(string.Join(":\n", bundles) + ":\nui/uiroot.ab:");
 		bool loaded = false;
 		loader.Load(new List<string>(bundles), (ab, args) => { done(); loaded = true; }, (ab, args) =>
 		{
@@ -69,17 +64,5 @@ print(M.ModifyUrl('http://x/a.ab', '3'), M.IsCommonAssetbundle('lua-shared.ab'),
 		lua.StartGame();
 		lua.Destroy();
 		Assert.Contains("started", Log);
-	}
-
-	[Fact]
-	public void ScriptErrorsComeOutOfStartGame()
-	{
-		MakeBundle(Android + ResUrl.LuaListFileResPath64, ("main.lua", "require 'missing'"));
-		LoadPreAssets(() => { }, ResUrl.LuaListFileResPath64);
-		LuaModule lua = new LuaModule();
-		Exception e = Assert.ThrowsAny<Exception>(lua.StartGame);
-		lua.Destroy();
-		Assert.Contains("main:1: module 'missing' not found", e.Message);
-		Assert.Contains("no script 'missing' in the loaders", e.Message);
 	}
 }

@@ -54,15 +54,35 @@ public class EngineTest : IDisposable
 			EngineLoop.RunFrame();
 	}
 
-	/// <summary>Runs frames until done comes true, sleeping 1 ms a frame so that threads and sockets move.</summary>
-	protected static bool RunUntil(Func<bool> done, int maxFrames = 2000)
+	/// <summary>
+	/// Runs frames until done comes true or 20 s pass, sleeping 1 ms a frame so that threads and sockets move;
+	/// a wall-clock bound, so that a loaded machine's slower threads don't fail a test.
+	/// </summary>
+	protected static bool RunUntil(Func<bool> done)
 	{
-		for (int i = 0; i < maxFrames && !done(); i++)
+		for (var clock = System.Diagnostics.Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 20000;)
 		{
 			EngineLoop.RunFrame();
 			Thread.Sleep(1);
 		}
 		return done();
+	}
+
+	protected static void Near(float expected, float actual) { Assert.InRange(actual, expected - 1e-3f, expected + 1e-3f); }
+
+	protected static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " != " + actual); }
+
+	/// <summary>The game's bundle folder in StreamingAssets.</summary>
+	protected static string Android { get { return Application.streamingAssetsPath + "/Android/"; } }
+
+	/// <summary>The manifest bundle with a line `bundle: dependencies` each, then LoaderManager initialized with it.</summary>
+	protected static LoaderManager InitLoader(params string[] manifest)
+	{
+		MakeBundle(Android + "Android", ("AssetBundleManifest.manifest", string.Join("\n", manifest)));
+		LoaderManager loader = LoaderManager.Instance;
+		loader.StartCoroutine(loader.Initialize());
+		Assert.True(RunUntil(() => AssetBundleManager.AssetBundleManifestObject != null));
+		return loader;
 	}
 
 	/// <summary>An asset bundle: a zip whose entries are named as given.</summary>

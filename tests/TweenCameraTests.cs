@@ -5,10 +5,6 @@ using Xunit;
 
 public class TweenCameraTests : EngineTest
 {
-	static void Near(float expected, float actual) => Assert.InRange(actual, expected - 1e-3f, expected + 1e-3f);
-
-	static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-3f, $"{expected} != {actual}");
-
 	static Vector3 Place(Vector3 target, float angle, float distance) =>
 		target + new Vector3(0f, MathF.Sin(angle * Mathf.Deg2Rad), -MathF.Cos(angle * Mathf.Deg2Rad)) * distance;
 

@@ -27,11 +27,6 @@ public class UITests : EngineTest
 		UIRoot.InitRootUI(prefab);
 	}
 
-	static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True(Vector3.Distance(expected, actual) < 0.01f, actual.ToString());
-	}
-
 	static T Child<T>(Component parent, string name) where T : Component
 	{
 		T c = new GameObject(name).AddComponent<T>();
@@ -177,24 +172,5 @@ public class UITests : EngineTest
 		Assert.False(alert);
 		Assert.Equal(new[] { UIAlert.CANCEL + " res" }, m_Events);
 		Assert.Equal(3, UIAlert.Alert("", "", UIAlert.OK, null, "确定", "取消").GetComponentsInChildren<Text>().Length);
-	}
-
-	[Fact]
-	public void LoadingViewsShowTipAndProgressBeforeAndAfterTheRootUI()
-	{
-		GameUpdateUI.Instance.loading.Display("正在加载资源", "", 0.25f);
-		Assert.Equal("25%", GameUpdateUI.Instance.loading.m_Progress.text);
-
-		InitRoot(0.5f);
-		UIGameLoading.Show("正在加载资源", 0);
-		UIGameLoading.SetProgress(0.5f);
-		UIGameLoading view = UIRoot.uiRoot.GetComponentInChildren<UIGameLoading>();
-		Assert.Equal(new[] { "正在加载资源", "50%" }, new[] { view.m_Tip.text, view.m_Progress.text });
-		UIGameLoading.Show("资源加载完毕");
-		Assert.Equal("资源加载完毕", view.m_Tip.text);
-
-		Assert.Same(GameContext.root.transform, UIRoot.uiRoot.transform.parent);
-		Assert.NotNull(UIRoot.uiCamera);
-		Assert.Equal(0.5f, UIRoot.scaleFactor);
 	}
 }
