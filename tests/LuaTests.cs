@@ -28,7 +28,7 @@ public class LuaTests : EngineTest
 local M = require 'util'
 M.BaseDownloadingURL = M.BaseDownloadingURL .. 'cdn/'
 M.BundleLoadAssetAsync = not M.BundleLoadAssetAsync
-local variants = coroutine.wrap(function() return M.activeVariants end)()
+local variants = M.activeVariants
 M.SwitchSDAssetBundleVariant(true)
 M.activeVariants = variants
 M.SetCommonAssetBundle('lua-shared.ab')
