@@ -13,7 +13,5 @@ namespace UnityEngine
 
 		/// <summary>The first asset found, or null.</summary>
 		public Object asset { get { return m_Assets.Length > 0 ? m_Assets[0] : null; } }
-
-		public Object[] allAssets { get { return m_Assets; } }
 	}
 }

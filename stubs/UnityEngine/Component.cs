@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 
 		/// <summary>Calls the method by name on every script of this object and its active children.</summary>
 		public void BroadcastMessage(string methodName, object parameter = null)

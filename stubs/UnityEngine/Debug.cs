@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		public static void LogError(object message) { Write(LogType.Error, message); }
 
-		public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
+		internal static void LogException(Exception exception) { Write(LogType.Exception, exception); }
 
 		static void Write(LogType type, object message)
 		{

@@ -32,7 +32,7 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return m_Active; } }
 
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get
 			{
@@ -157,9 +157,9 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public void SendMessage(string methodName, object value = null)
+		public void SendMessage(string methodName)
 		{
-			if (!Send(methodName, value))
+			if (!Send(methodName, null))
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 

@@ -78,21 +78,18 @@ namespace UnityEngine
 
 		static MethodInfo FindMethod(Type type, string name)
 		{
-			lock (s_Methods)
-			{
-				MethodInfo found;
-				if (s_Methods.TryGetValue((type, name), out found))
-					return found;
-				for (Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
-					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
-						{
-							found = m;
-							break;
-						}
-				s_Methods[(type, name)] = found;
+			MethodInfo found;
+			if (s_Methods.TryGetValue((type, name), out found))
 				return found;
-			}
+			for (Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
+					{
+						found = m;
+						break;
+					}
+			s_Methods[(type, name)] = found;
+			return found;
 		}
 
 		/// <summary>Runs the routine up to its first yield at once; the engine resumes it after Update each frame.</summary>
@@ -109,7 +106,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopAllCoroutines()
+		internal void StopAllCoroutines()
 		{
 			foreach (Coroutine c in EngineLoop.s_Coroutines.ToArray())
 				if (ReferenceEquals(c.m_Owner, this))
@@ -121,7 +118,7 @@ namespace UnityEngine
 			EngineLoop.s_Invokes.Add((this, methodName, Time.time + time));
 		}
 
-		public void CancelInvoke()
+		internal void CancelInvoke()
 		{
 			EngineLoop.s_Invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
 		}

@@ -3,14 +3,9 @@ namespace UnityEngine
 {
 	public struct Ray
 	{
+		/// <summary>Nothing reads it: every cast hits nothing.</summary>
 		public Ray(Vector3 origin, Vector3 direction)
 		{
-			this.origin = origin;
-			this.direction = direction.normalized;
 		}
-
-		public Vector3 origin { get; }
-
-		public Vector3 direction { get; }
 	}
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 
-		public static int frameCount { get; private set; }
+		internal static int frameCount { get; private set; }
 
 		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 

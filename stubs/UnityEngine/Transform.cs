@@ -66,7 +66,7 @@ namespace UnityEngine
 			rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
 		}
 
-		public Vector3 TransformPoint(Vector3 position)
+		Vector3 TransformPoint(Vector3 position)
 		{
 			Vector3 p = m_LocalRotation * Vector3.Scale(m_LocalScale, position) + m_LocalPosition;
 			return m_Parent is null ? p : m_Parent.TransformPoint(p);

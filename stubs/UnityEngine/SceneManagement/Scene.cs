@@ -1,15 +1,12 @@
-// Stand-in for the Unity engine: a scene, known by its name.
+// Stand-in for the Unity engine: a scene, as GetSceneByName finds it.
 namespace UnityEngine.SceneManagement
 {
 	public struct Scene
 	{
-		internal Scene(string name, bool loaded)
+		internal Scene(bool loaded)
 		{
-			this.name = name;
 			isLoaded = loaded;
 		}
-
-		public string name { get; private set; }
 
 		public bool isLoaded { get; private set; }
 	}

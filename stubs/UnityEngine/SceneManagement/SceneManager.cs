@@ -37,7 +37,7 @@ namespace UnityEngine.SceneManagement
 
 		public static Scene GetSceneByName(string name)
 		{
-			return new Scene(name, s_Loaded.Exists(s => string.Equals(s, name, StringComparison.OrdinalIgnoreCase)));
+			return new Scene(s_Loaded.Exists(s => string.Equals(s, name, StringComparison.OrdinalIgnoreCase)));
 		}
 
 		static AsyncOperation NextFrame(Action work)
