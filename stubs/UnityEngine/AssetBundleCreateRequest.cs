@@ -8,7 +8,6 @@ namespace UnityEngine
 		internal AssetBundleCreateRequest(AssetBundle bundle)
 		{
 			m_AssetBundle = bundle;
-			EngineLoop.s_NextFrame.Add(() => { isDone = true; progress = 1f; });
 		}
 
 		/// <summary>Null when the file is missing or not a bundle.</summary>

@@ -8,7 +8,6 @@ namespace UnityEngine
 		internal AssetBundleRequest(Object[] assets)
 		{
 			m_Assets = assets;
-			EngineLoop.s_NextFrame.Add(() => { isDone = true; progress = 1f; });
 		}
 
 		/// <summary>The first asset found, or null.</summary>

@@ -21,7 +21,7 @@ namespace UnityEngine.SceneManagement
 				Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
 				return null;
 			}
-			return NextFrame(() =>
+			return new AsyncOperation(() =>
 			{
 				if (mode == LoadSceneMode.Single)
 					s_Loaded.Clear();
@@ -32,19 +32,12 @@ namespace UnityEngine.SceneManagement
 		/// <summary>Null when the scene is not loaded.</summary>
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
-			return GetSceneByName(sceneName).isLoaded ? NextFrame(() => s_Loaded.RemoveAll(s => string.Equals(s, sceneName, StringComparison.OrdinalIgnoreCase))) : null;
+			return GetSceneByName(sceneName).isLoaded ? new AsyncOperation(() => s_Loaded.RemoveAll(s => string.Equals(s, sceneName, StringComparison.OrdinalIgnoreCase))) : null;
 		}
 
 		public static Scene GetSceneByName(string name)
 		{
 			return new Scene(s_Loaded.Exists(s => string.Equals(s, name, StringComparison.OrdinalIgnoreCase)));
-		}
-
-		static AsyncOperation NextFrame(Action work)
-		{
-			var op = new AsyncOperation();
-			EngineLoop.s_NextFrame.Add(() => { work(); op.isDone = true; op.progress = 1f; });
-			return op;
 		}
 	}
 }
