@@ -29,9 +29,7 @@ namespace DG.Tweening
 		{
 			if (s_Runner == null)
 			{
-				GameObject go = new GameObject("[DOTween]");
-				go.hideFlags = HideFlags.HideAndDontSave;
-				s_Runner = go.AddComponent<TweenRunner>();
+				s_Runner = new GameObject("[DOTween]").AddComponent<TweenRunner>();
 			}
 			s_Tweens.Add(tween);
 			return tween;

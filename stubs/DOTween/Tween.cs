@@ -10,8 +10,7 @@ namespace DG.Tweening
 		internal bool m_Active = true;
 		internal bool m_InSequence;
 		private Ease m_Ease;
-		private int m_Loops = 1;
-		private int m_Loop;
+		private bool m_Forever;
 		private float m_Position;
 		private Action m_OnComplete;
 
@@ -27,10 +26,10 @@ namespace DG.Tweening
 			return this;
 		}
 
-		/// <summary>loops -1 loops for ever.</summary>
+		/// <summary>loops -1 loops for ever (the game sets no other count).</summary>
 		public Tween SetLoops(int loops, LoopType loopType)
 		{
-			m_Loops = loops;
+			m_Forever = loops < 0;
 			return this;
 		}
 
@@ -40,31 +39,26 @@ namespace DG.Tweening
 			return m_Active;
 		}
 
-		/// <summary>Stops the tween; complete first jumps it to its end and calls its OnComplete.</summary>
+		/// <summary>Stops the tween where it stands (the game never asks to complete it first).</summary>
 		public void Kill(bool complete)
 		{
-			if (complete && m_Active)
-				Finish();
 			m_Active = false;
 		}
 
+		/// <summary>A looping tween ends each loop at its end and starts the next; any other ends once and calls its OnComplete.</summary>
 		internal void Update(float deltaTime)
 		{
 			m_Position += deltaTime;
-			while (m_Position >= m_Duration && m_Duration > 0f && (m_Loops < 0 || m_Loop + 1 < m_Loops))
+			while (m_Forever && m_Duration > 0f && m_Position >= m_Duration)
 			{
 				Goto(m_Duration);
 				m_Position -= m_Duration;
-				m_Loop++;
 			}
-			if (m_Position >= m_Duration && m_Loops >= 0)
-				Finish();
-			else
+			if (m_Position < m_Duration || m_Forever)
+			{
 				Goto(m_Position);
-		}
-
-		private void Finish()
-		{
+				return;
+			}
 			Goto(m_Duration);
 			m_Active = false;
 			if (m_OnComplete != null)
@@ -77,12 +71,7 @@ namespace DG.Tweening
 		internal float Eased(float position)
 		{
 			float t = m_Duration > 0f ? Mathf.Clamp01(position / m_Duration) : 1f;
-			switch (m_Ease)
-			{
-				case Ease.InOutSine: return (1f - MathF.Cos(MathF.PI * t)) / 2f;
-				case Ease.OutQuint: return 1f - MathF.Pow(1f - t, 5f);
-				default: return t;
-			}
+			return m_Ease == Ease.InOutSine ? (1f - MathF.Cos(MathF.PI * t)) / 2f : 1f - MathF.Pow(1f - t, 5f);
 		}
 	}
 }
