@@ -48,31 +48,22 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			m_Active = value;
 			if (activeInHierarchy != was)
+				ActiveChanged(value);
+		}
+
+		/// <summary>The object has just become active (or inactive) in the hierarchy: its scripts and its active children's wake (or sleep).</summary>
+		internal void ActiveChanged(bool active)
+		{
+			foreach (Component c in m_Components.ToArray())
 			{
-				if (value)
-					Activate();
+				if (active)
+					c.OnActivate();
 				else
-					Deactivate();
+					c.OnDeactivate();
 			}
-		}
-
-		/// <summary>The object has just become active in the hierarchy: its scripts wake and are enabled, children too.</summary>
-		internal void Activate()
-		{
-			foreach (Component c in m_Components.ToArray())
-				c.OnActivate();
 			foreach (Transform child in transform.m_Children.ToArray())
 				if (child.gameObject.m_Active)
-					child.gameObject.Activate();
-		}
-
-		internal void Deactivate()
-		{
-			foreach (Component c in m_Components.ToArray())
-				c.OnDeactivate();
-			foreach (Transform child in transform.m_Children.ToArray())
-				if (child.gameObject.m_Active)
-					child.gameObject.Deactivate();
+					child.gameObject.ActiveChanged(active);
 		}
 
 		/// <summary>Puts a fresh Transform (or RectTransform) first, taking over the old one's place and children.</summary>

@@ -54,7 +54,7 @@ namespace UnityEngine
 					CopyFields(pair.Key, pair.Value, map);
 			copy.name = src.name + "(Clone)";
 			if (copy.activeInHierarchy)
-				copy.Activate();
+				copy.ActiveChanged(true);
 			return comp != null ? map[comp] : copy;
 		}
 

@@ -97,12 +97,7 @@ namespace UnityEngine
 				rotation = rot;
 			}
 			if (gameObject.activeInHierarchy != was)
-			{
-				if (was)
-					gameObject.Deactivate();
-				else
-					gameObject.Activate();
-			}
+				gameObject.ActiveChanged(!was);
 		}
 	}
 }
