@@ -8,12 +8,9 @@ namespace UnityEngine
 		internal AssetBundleRequest(Object[] assets)
 		{
 			m_Assets = assets;
-			EngineLoop.s_NextFrame.Add(() => { isDone = true; progress = 1f; });
 		}
 
 		/// <summary>The first asset found, or null.</summary>
 		public Object asset { get { return m_Assets.Length > 0 ? m_Assets[0] : null; } }
-
-		public Object[] allAssets { get { return m_Assets; } }
 	}
 }
