@@ -108,16 +108,27 @@ public class ArtHelperTests : EngineTest
 		return new Touch { fingerId = id, position = new Vector2(x, 0), deltaPosition = new Vector2(dx, 0), phase = TouchPhase.Moved };
 	}
 
+	static void Pinch(params float[] spreads)
+	{
+		foreach (float x in spreads)
+		{
+			Input.SetTouches(Finger(0, 0, 0), Finger(1, x, 0));
+			Frames(1);
+		}
+		Input.SetTouches();
+		Frames(30);
+	}
+
 	[Fact]
 	public void FreeCameraZoomsPansAndOrbitsWithTouches()
 	{
 		Transform cam = MakeFreeCamera();
 
-		Input.SetTouches(Finger(0, 0, 0), Finger(1, 100, 0));
-		Frames(2);
-		Input.SetTouches();
-		Frames(30);
+		// A pinch compares its spread with the last pinch frame's: apart zooms in, together zooms out.
+		Pinch(100, 200);
 		Near(new Vector3(0, 0, -9f), cam.position);
+		Pinch(150, 100, 50);
+		Near(new Vector3(0, 0, -10.5f), cam.position);
 
 		// The first frame of a touch adds no delta.
 		Input.SetTouches(Finger(0, 0, 100), Finger(1, 100, 0), Finger(2, 200, 0));
@@ -133,6 +144,21 @@ public class ArtHelperTests : EngineTest
 		Input.SetTouches();
 		Frames(30);
 		Assert.InRange(cam.eulerAngles.y, 1f, 90f);
+	}
+
+	[Fact]
+	public void FreeCameraOnAPlainObjectTurnsTheMainCameraAllTheWay()
+	{
+		Transform cam = new GameObject("camera").AddComponent<Camera>().transform;
+		new GameObject("rig").AddComponent<FreeCamera>();
+		Frames(1);
+		Input.SetMouseButton(1, true);
+		Input.SetAxis("Mouse X", 10f);
+		Frames(10);
+		Input.SetAxis("Mouse X", 0f);
+		Input.SetMouseButton(1, false);
+		Frames(30);
+		Near(10f, cam.eulerAngles.y);
 	}
 
 	[Fact]

@@ -131,6 +131,8 @@ namespace ArtHelper
 									}else{
 										nflag = -1;
 									}
+									oPos1 = nPos1;
+									oPos2 = nPos2;
 								}
 							}
 
@@ -238,7 +240,7 @@ namespace ArtHelper
 		{
 
 			// A fixed fraction per physics step: 0.5 closes half the remaining gap each step.
-			_go.transform.rotation = Quaternion.Slerp (transform.rotation, targetRot, rotateSmoothing);
+			_go.transform.rotation = Quaternion.Slerp (_go.transform.rotation, targetRot, rotateSmoothing);
 			_go.transform.position = Vector3.Lerp (_go.transform.position, cameraTargetPos, moveSmoothing);
 		}
 	}
