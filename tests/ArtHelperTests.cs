@@ -59,6 +59,17 @@ public class ArtHelperTests : EngineTest
 			Input.SetKey(k, down);
 	}
 
+	/// <summary>Right-drags 10 Mouse X units a frame for 10 frames, then lets the camera settle.</summary>
+	static void RightDrag()
+	{
+		Input.SetMouseButton(1, true);
+		Input.SetAxis("Mouse X", 10f);
+		Frames(10);
+		Input.SetAxis("Mouse X", 0f);
+		Input.SetMouseButton(1, false);
+		Frames(30);
+	}
+
 	[Fact]
 	public void FreeCameraZoomsPansSpinsMovesAndOrbitsWithMouseAndKeys()
 	{
@@ -94,12 +105,7 @@ public class ArtHelperTests : EngineTest
 		Near(new Vector3(0, 0.5f, -9.5f), cam.position);
 
 		// Right-drag orbits 0.1 degree per axis unit at distance 10.
-		Input.SetMouseButton(1, true);
-		Input.SetAxis("Mouse X", 10f);
-		Frames(10);
-		Input.SetAxis("Mouse X", 0f);
-		Input.SetMouseButton(1, false);
-		Frames(30);
+		RightDrag();
 		Near(10f, cam.eulerAngles.y);
 	}
 
@@ -152,12 +158,7 @@ public class ArtHelperTests : EngineTest
 		Transform cam = new GameObject("camera").AddComponent<Camera>().transform;
 		new GameObject("rig").AddComponent<FreeCamera>();
 		Frames(1);
-		Input.SetMouseButton(1, true);
-		Input.SetAxis("Mouse X", 10f);
-		Frames(10);
-		Input.SetAxis("Mouse X", 0f);
-		Input.SetMouseButton(1, false);
-		Frames(30);
+		RightDrag();
 		Near(10f, cam.eulerAngles.y);
 	}
 
