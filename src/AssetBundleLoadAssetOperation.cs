@@ -261,6 +261,7 @@ public class AssetBundleWWWLoader : AssetBundleDownloadFromWWWOperation
                         // bundle.
                         if (GameExtResUpdater.Instance == null || !GameExtResUpdater.Instance.IsDownloading(assetBundleName))
                         {
+                            lock (mAsyncWritings)
                             if (!mAsyncWritings.ContainsKey(assetBundleName))
                             {
                                 mAsyncWritings[assetBundleName] = true;

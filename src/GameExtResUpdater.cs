@@ -601,7 +601,7 @@ public class GameExtResUpdater : MonoBehaviour
                 {
                     onDownloadFailed();
                 }
-                yield return true;
+                yield break;
             }
 
             if (onDownloaded != null && mAsyncWriteState == AsyncWriteFileState.Finished)
@@ -654,8 +654,8 @@ public class GameExtResUpdater : MonoBehaviour
             var stream = (System.IO.FileStream)result.AsyncState;
             if (stream != null)
             {
-                stream.EndWrite(result);
-                stream.Close();
+                using (stream)
+                    stream.EndWrite(result);
             }
         }
         catch (Exception e)

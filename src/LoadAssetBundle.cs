@@ -20,6 +20,8 @@ public class LoadAssetBundle : MonoBehaviour {
 			AssetBundle ab = AssetBundle.LoadFromFile (Application.streamingAssetsPath + "/Android/sfx/" + url + ".ab");
 			GameObject go = Instantiate (ab.LoadAsset (url)) as GameObject;
 			ShaderManager.RefreshShader (go);
+			// Let go of the file, so the same bundle can load again on a later change of url.
+			ab.Unload (false);
 
 		}
 

@@ -99,15 +99,15 @@ public class ToolTip : MonoBehaviour
 			Vector3 temp = m_StartPos;
 			if (temp.x >= Screen.width / 2f)
 			{
-				temp.x -= m_Rect.sizeDelta.x+OffSet.x;
+				temp.x -= m_Rect.sizeDelta.x * UIRoot.scaleFactor + OffSet.x;
 			}
 			else
 			{
 				temp.x +=OffSet.x;
 			}
 			temp.y += OffSet.y;
-			temp.x = Mathf.Clamp(temp.x, 0, Screen.width - m_Rect.sizeDelta.x);
-			temp.y = Mathf.Clamp(temp.y, 0, Screen.height - m_Rect.sizeDelta.y);
+			temp.x = Mathf.Clamp(temp.x, 0, Screen.width - m_Rect.sizeDelta.x * UIRoot.scaleFactor);
+			temp.y = Mathf.Clamp(temp.y, 0, Screen.height - m_Rect.sizeDelta.y * UIRoot.scaleFactor);
 
 			temp /= UIRoot.scaleFactor;
 

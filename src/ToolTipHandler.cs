@@ -19,7 +19,7 @@ public class ToolTipHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 			pos = Input.GetTouch(0).position;
 		}
 		isDragging = false;
-		ToolTip.Get(type).ShowToolTip(true, pos, 0, args);
+		ToolTip.Get(type).ShowToolTip(true, pos, 0, args ?? m_Text);
 	}
 
 	public virtual void OnPointerUp(PointerEventData eventData)

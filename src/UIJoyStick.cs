@@ -90,7 +90,7 @@ public class UIJoyStick : SingletonMonoBehaviour<UIJoyStick>
 	}  
 	void OnDisable()  
 	{  
-		isDrag = false;  
+		OnPointerUp();  
 	}  
 	public void  Reset()  
 	{  
@@ -131,7 +131,7 @@ public class UIJoyStick : SingletonMonoBehaviour<UIJoyStick>
 					}  
 
 				}else if(Input.GetTouch(i).phase==TouchPhase.Moved  
-				         &&isDrag)  
+				         &&isDrag && mDragTouchID == Input.GetTouch(i).fingerId)  
 				{  
 					if(UIRoot.uiCamera!=null)  
 					{  
@@ -183,7 +183,7 @@ public class UIJoyStick : SingletonMonoBehaviour<UIJoyStick>
 		mCheck.enabled = true;  
 		isDrag = true;  
 		mDragTouchID = touchID;  
-		mFirstPos= UIRoot.uiCamera.WorldToScreenPoint ( bgTS.position );    
+		mFirstPos= UIRoot.uiCamera != null ? UIRoot.uiCamera.WorldToScreenPoint ( bgTS.position ) : bgTS.position;    
 		
 		mousePos.z = mFirstPos.z;  
 		Vector3 dir= (mousePos-mFirstPos).normalized;  

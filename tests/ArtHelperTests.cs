@@ -109,9 +109,9 @@ public class ArtHelperTests : EngineTest
 		Near(10f, cam.eulerAngles.y);
 	}
 
-	static Touch Finger(int id, float x, float dx)
+	static Touch Finger(int id, float x, float dx, TouchPhase phase = TouchPhase.Moved)
 	{
-		return new Touch { fingerId = id, position = new Vector2(x, 0), deltaPosition = new Vector2(dx, 0), phase = TouchPhase.Moved };
+		return new Touch { fingerId = id, position = new Vector2(x, 0), deltaPosition = new Vector2(dx, 0), phase = phase };
 	}
 
 	static void Pinch(params float[] spreads)
@@ -135,12 +135,19 @@ public class ArtHelperTests : EngineTest
 		Near(new Vector3(0, 0, -9f), cam.position);
 		Pinch(150, 100, 50);
 		Near(new Vector3(0, 0, -10.5f), cam.position);
+		// A landing second finger starts the comparison (its frame zooms in); a finger held still counts where it is.
+		Input.SetTouches(Finger(0, 300, 0, TouchPhase.Stationary), Finger(1, 200, 0, TouchPhase.Began));
+		Frames(1);
+		Input.SetTouches(Finger(0, 300, 0, TouchPhase.Stationary), Finger(1, 210, 0));
+		Frames(1);
+		Input.SetTouches();
+		Frames(30);
+		Near(new Vector3(0, 0, -10.5f), cam.position);
 
-		// The first frame of a touch adds no delta.
+		// The first frame of a touch adds no delta: the camera has not moved when the second frame's FixedUpdate ran.
 		Input.SetTouches(Finger(0, 0, 100), Finger(1, 100, 0), Finger(2, 200, 0));
-		Frames(1);
+		Frames(2);
 		Assert.Equal(0f, cam.position.x, 3);
-		Frames(1);
 		Input.SetTouches();
 		Frames(30);
 		Assert.True(cam.position.x < -0.1f);
@@ -150,6 +157,11 @@ public class ArtHelperTests : EngineTest
 		Input.SetTouches();
 		Frames(30);
 		Assert.InRange(cam.eulerAngles.y, 1f, 90f);
+		// Lifting the finger put the target ahead of the turned camera, so the wheel zooms along the new forward.
+		float x = cam.position.x;
+		Hold("Mouse ScrollWheel", 1f);
+		Frames(30);
+		Assert.True(cam.position.x - x > 0.05f);
 	}
 
 	[Fact]

@@ -55,6 +55,13 @@ public class DockingTests : EngineTest
 		Assert.False(DockingService.isReady);
 		Frames(1);
 		Assert.True(DockingService.isReady);
+
+		// Destroy lets go of the context, so Initialize makes a new one.
+		DockingService.Destroy();
+		DockingService.isReady = false;
+		DockingService.Initialize();
+		Frames(1);
+		Assert.True(DockingService.isReady);
 	}
 
 	[Fact]

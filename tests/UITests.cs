@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -77,9 +78,9 @@ public class UITests : EngineTest
 		ToolTipText tip = MakeToolTip();
 		tip.ShowToolTip(true, new Vector3(700, 590, 0));
 		Frames(1);
-		Near(new Vector3(110, 112, 0), tip.m_Rect.localPosition);
+		Near(new Vector3(90, 104, 0), tip.m_Rect.localPosition);
 		Frames(60);
-		Near(new Vector3(275, 280, 0), tip.m_Rect.localPosition);
+		Near(new Vector3(225, 260, 0), tip.m_Rect.localPosition);
 	}
 
 	[Fact]
@@ -87,7 +88,10 @@ public class UITests : EngineTest
 	{
 		ToolTipText tip = MakeToolTip();
 		ToolTipHandler handler = new GameObject("Item").AddComponent<ToolTipHandler>();
+		// Without args, the handler shows the text that the inspector gave it.
+		typeof(ToolTipHandler).GetField("m_Text", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(handler, "道具");
 		handler.OnPointerDown(Pointer);
+		Assert.Equal("道具", tip.TooltipText.text);
 		handler.OnBeginDrag(Pointer);
 		handler.OnPointerUp(Pointer);
 		Assert.True(tip.gameObject.activeSelf);
@@ -157,6 +161,24 @@ public class UITests : EngineTest
 		Touch(130, 140, TouchPhase.Began);
 
 		Assert.Equal(new[] { "end", "start 0.6 0.8", "end", "double", "start 0.6 0.8" }, m_Events);
+	}
+
+	[Fact]
+	public void OnlyTheDraggingFingerMovesTheStickAndDisablingItEndsTheDrag()
+	{
+		UIJoyStick stick = MakeJoyStick();
+		Frames(30);
+		Touch(130, 140, TouchPhase.Began);
+		Input.SetTouches(new Touch { position = new Vector2(130, 140), phase = TouchPhase.Stationary }, new Touch { fingerId = 1, position = new Vector2(-200, 500), phase = TouchPhase.Moved });
+		Frames(1);
+		stick.gameObject.SetActive(false);
+		stick.gameObject.SetActive(true);
+		Frames(30);
+		// Without a UI camera, screen points are the UI's own.
+		UIRoot.uiCamera = null;
+		Touch(130, 140, TouchPhase.Began);
+
+		Assert.Equal(new[] { "end", "start 0.6 0.8", "end", "start 0.6 0.8" }, m_Events);
 	}
 
 	[Fact]

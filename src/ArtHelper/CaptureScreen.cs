@@ -22,7 +22,7 @@ namespace ArtHelper
 		{
 			//截图文件名
 
-			string fileName =  System.DateTime.Now.ToString("yyyy-M-d_hh-mm-ss") + ".png";
+			string fileName =  System.DateTime.Now.ToString("yyyy-M-d_HH-mm-ss") + ".png";
 			// Saved in the project root, one level above Assets. superSzie multiplies the
 			// resolution, so 3 gives an image three times the screen size.
 			Application.CaptureScreenshot(Application.dataPath + "/../" + fileName , superSzie);

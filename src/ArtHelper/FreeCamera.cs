@@ -113,8 +113,13 @@ namespace ArtHelper
 					} else if (Input.touchCount == 2) {
 
 						int nflag = 1;
-						Vector2 nPos1 = new Vector2();
-						Vector2 nPos2 = new Vector2();
+						Vector2 nPos1 = Input.GetTouch (0).position;
+						Vector2 nPos2 = Input.GetTouch (1).position;
+						// A new second finger starts the comparison from where both fingers are now.
+						if (Input.GetTouch (1).phase == TouchPhase.Began) {
+							oPos1 = nPos1;
+							oPos2 = nPos2;
+						}
 
 						for(int i=0;i<2;i++){
 							Touch touch = Input.touches[i];

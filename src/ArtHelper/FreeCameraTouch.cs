@@ -56,7 +56,11 @@ namespace ArtHelper
 			}
 			else if (Input.touchCount == 2)
 			{
-				
+				// A new second finger starts the comparison from where both fingers are now.
+				if (Input.GetTouch (1).phase == TouchPhase.Began) {
+					oldPosition1 = Input.GetTouch (0).position;
+					oldPosition2 = Input.GetTouch (1).position;
+				}
 
 				if (Input.GetTouch (0).phase == TouchPhase.Moved
 				    || Input.GetTouch (1).phase == TouchPhase.Moved) {
@@ -64,8 +68,7 @@ namespace ArtHelper
 					Vector2 newPosition1 = newTouch1.position;
 					Vector2 newPosition2 = Input.GetTouch(1).position;
 
-					// oldPosition1 and oldPosition2 hold the previous two-finger frame and start
-					// at zero.
+					// oldPosition1 and oldPosition2 hold the previous two-finger frame.
 					int flag = isEnlarge(oldPosition1, oldPosition2, newPosition1, newPosition2);
 					// A spread change under 8 pixels pans; a larger one zooms in 0.5 steps. From
 					// the default of 10, those steps stop at 1 and 19.

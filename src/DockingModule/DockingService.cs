@@ -18,6 +18,8 @@ namespace DockingModule
 
 		static MessageQueue sMessageQueue = new MessageQueue();
 		static JsonData m_jsonValue = new JsonData ();
+		// Held for as long as the native side may call back, so the collector never frees it.
+		static DockingPlugin.ResponseFunc sResponseFunc = OnResponse;
 		
 		public static bool Initialize()
 		{
@@ -29,7 +31,7 @@ namespace DockingModule
 			// Preset keys, so every event log carries the same fields.
 			InitJsonValue ();
 
-			m_pContext = DockingPlugin.CreateDocking (DockingService.OnResponse, "D:\\GameStudio\\game");
+			m_pContext = DockingPlugin.CreateDocking (sResponseFunc, "D:\\GameStudio\\game");
 			GLogger.Info("Intialize success!!!");
 
 			return true;
@@ -39,6 +41,7 @@ namespace DockingModule
 		{
 			if (IntPtr.Zero != m_pContext) {
 				DockingPlugin.DestroyDocking (m_pContext);
+				m_pContext = IntPtr.Zero;
 			}
 		}
 		
