@@ -123,12 +123,12 @@ namespace DockingModule
 		}
 
 		public static void InitJsonValue(){
-			m_jsonValue ["eventname"] = (JsonData)"";
-			m_jsonValue ["eventkey"] = (JsonData)"";
-			m_jsonValue ["eventval"] = (JsonData)"";
-			m_jsonValue ["uid"] = (JsonData)"";
-			m_jsonValue ["server"] = (JsonData)"";
-			m_jsonValue ["screen"] = (JsonData)"";
+			m_jsonValue ["eventname"] = "";
+			m_jsonValue ["eventkey"] = "";
+			m_jsonValue ["eventval"] = "";
+			m_jsonValue ["uid"] = "";
+			m_jsonValue ["server"] = "";
+			m_jsonValue ["screen"] = "";
 		}
 
 		public static void ClearJson()
@@ -139,7 +139,7 @@ namespace DockingModule
 
 		static void SetJsonValue(string key,string value){
 			// Adds the key if it is absent, otherwise overwrites it.
-			m_jsonValue [key] = (JsonData)value;
+			m_jsonValue [key] = value;
 		}
 		
 		//使用方法...
