@@ -8,17 +8,7 @@ public class SetCanvasBounds : MonoBehaviour
 
     Rect GetSafeArea()
     {
-        float nativeWidth = 0;
-        float nativeHeight = 0;
-        float nativeX = 0;
-        float nativeY = 0;
-
-        nativeX = 0;
-        nativeY = 0;
-        nativeWidth = Screen.width;
-        nativeHeight = Screen.height;
-
-        return new Rect(nativeX, nativeY, nativeWidth, nativeHeight);
+        return new Rect(0, 0, Screen.width, Screen.height);
     }
 
     void Start()
